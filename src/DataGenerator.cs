@@ -328,7 +328,7 @@ namespace CLFDIP
 
 
         /// <summary>
-        /// Numbers TF, PF and Empty points separately from 0 in cell then point order, so an id
+        /// Numbers TF, PF and home points separately from 0 in cell then point order, so an id
         /// indexes only within its own type's list and arrays.
         /// </summary>
         private void GetIJM()
@@ -353,7 +353,7 @@ namespace CLFDIP
                         Jcount++;
                         G.PFList.Add(p);
                     }
-                    else if(p.type == PointType.Empty)
+                    else if(p.type == PointType.home)
                     {
                         p.id = Mcount;
                         Mcount++;
@@ -469,7 +469,7 @@ namespace CLFDIP
         }
 
         /// <summary>
-        /// Scales cost by how empty the facility's cell is: pctEmpty is mapped onto the home-point
+        /// Scales cost by the share of homes in the facility's cell: pctEmpty is mapped onto the home-point
         /// range so the lower bound gives 1 - effect and the upper bound gives 1 + effect; values
         /// outside that range go past these limits.
         /// </summary>
@@ -478,13 +478,13 @@ namespace CLFDIP
             double nEmpty = 0.0;
             foreach (Point p in j.cell.points)
             {
-                if (p.type == PointType.Empty)
+                if (p.type == PointType.home)
                 {
                     nEmpty++;
                 }
             }
 
-            // A cell with no empty points gets the lowest factor, as if at the lower bound.
+            // A cell with no homes gets the lowest factor, as if at the lower bound.
             if (nEmpty == 0.0)
             {
                 return 1.0 - G.PFFixedCostLocEffect;

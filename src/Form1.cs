@@ -78,6 +78,16 @@ namespace CLFDIP
             G.isInitMapGenerated = false;
             G.rand = new Random(G.seed);
             new DataGenerator().Generate();
+            // Nothing in this program eliminates a TF, so each scenario's list starts empty.
+            G.TFsToEliminatebySce = new List<int>[G.S];
+            for (int s = 0; s < G.S; s++)
+            {
+                G.TFsToEliminatebySce[s] = new List<int>();
+            }
+            G.AddedTFs = new List<Point>();
+            G.AddedPFs = new List<Point>();
+            G.mouseXpos = -1;
+            G.mouseYpos = -1;
             G.isInitMapGenerated = true;
             statusLabel.Text = Counts();
             mapPictureBox.Invalidate();
@@ -161,12 +171,86 @@ namespace CLFDIP
             }
         }
 
-        private void mapPictureBox_MouseMove(object sender, MouseEventArgs e)
+        /// <summary>
+        /// Finds the point under G.mouseXpos, G.mouseYpos, or null off the map: cells are listed
+        /// row by row, and a cell's point at x offset a, y offset b is its point a * pointResolution + b.
+        /// </summary>
+        private static Point PointUnderMouse()
         {
+            if (!G.isInitMapGenerated || G.mouseXpos < 0 || G.mouseYpos < 0)
+            {
+                return null;
+            }
+            int x = G.mouseXpos / G.pxSize, y = G.mouseYpos / G.pxSize;
+            int col = x / G.pointResolution, row = y / G.pointResolution;
+            if (col >= G.nColFinal || row >= G.nRowFinal)
+            {
+                return null;
+            }
+            Cell cell = G.cellList[row * G.nColFinal + col];
+            return cell.points[(x % G.pointResolution) * G.pointResolution + y % G.pointResolution];
         }
 
+        private void mapPictureBox_MouseMove(object sender, MouseEventArgs e)
+        {
+            // A click is followed by a move to the same place, which keeps the click's message.
+            if (e.X == G.mouseXpos && e.Y == G.mouseYpos)
+            {
+                return;
+            }
+            G.mouseXpos = e.X;
+            G.mouseYpos = e.Y;
+            Point p = PointUnderMouse();
+            if (p == null)
+            {
+                return;
+            }
+            string text = string.Format("({0}, {1}) {2} id {3} numcapacity {4}", p.xCoord, p.yCoord, p.type, p.id, p.numcapacity);
+            if (p.type == PointType.home)
+            {
+                p.FindSortedTFs();
+                text += "; covered by TFs: " + (p.sortedTFs.Count == 0 ? "none" : string.Join(", ",
+                    p.sortedTFs.Select(c => c.tf.id + " (" + c.dist.ToString("0.##", CultureInfo.InvariantCulture) + ")")));
+            }
+            statusLabel.Text = Counts() + "   " + text;
+        }
+
+        /// <summary>
+        /// A left click opens a TF of the box's size at an empty point, a right click a PF; any
+        /// other point is left as it is, since a home's id indexes the demand tables.
+        /// </summary>
         private void mapPictureBox_MouseClick(object sender, MouseEventArgs e)
         {
+            G.mouseXpos = e.X;
+            G.mouseYpos = e.Y;
+            Point p = PointUnderMouse();
+            string message;
+            if (p == null)
+            {
+                message = G.isInitMapGenerated ? "No point here." : "No map yet: press Generate first.";
+            }
+            else if (p.type != PointType.empty)
+            {
+                message = "Only an empty point can be opened; this one is a " + p.type + ".";
+            }
+            else if (e.Button == MouseButtons.Left)
+            {
+                p.OpenAdditionalTFofSize((int)tfSizeUpDown.Value);
+                G.AddedTFs.Add(p);
+                message = "Opened TF " + p.id + " of size " + p.numcapacity + ".";
+            }
+            else if (e.Button == MouseButtons.Right)
+            {
+                p.OpenAdditionalPF();
+                G.AddedPFs.Add(p);
+                message = "Opened PF " + p.id + ".";
+            }
+            else
+            {
+                return;
+            }
+            statusLabel.Text = (G.isInitMapGenerated ? Counts() + "   " : "") + message;
+            mapPictureBox.Invalidate();
         }
     }
 }

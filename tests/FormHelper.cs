@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -7,8 +8,8 @@ using Xunit;
 namespace CLFDIP.Tests
 {
     /// <summary>
-    /// Drives Form1 as a user would: the form is shown, the parameter box edited and Generate
-    /// pressed.
+    /// Drives Form1 as a user would: the form is shown, the parameter box edited, Generate
+    /// pressed, and the map hovered and clicked.
     /// </summary>
     internal static class FormHelper
     {
@@ -31,6 +32,15 @@ namespace CLFDIP.Tests
             form.paramTextBox.Lines = form.paramTextBox.Lines
                 .Select(l => lines.FirstOrDefault(n => n.Split('=')[0] == l.Split('=')[0]) ?? l).ToArray();
             form.generateButton.PerformClick();
+        }
+
+        /// <summary>
+        /// Raises a mouse event of the map at the middle of the point's pixel square.
+        /// </summary>
+        internal static void Mouse(Form1 form, string eventName, MouseButtons button, Point p)
+        {
+            MouseEventArgs args = new MouseEventArgs(button, 1, p.xCoord * G.pxSize + G.pxSize / 2, p.yCoord * G.pxSize + G.pxSize / 2, 0);
+            typeof(Control).GetMethod("On" + eventName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.mapPictureBox, new object[] { args });
         }
     }
 }

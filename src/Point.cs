@@ -231,8 +231,8 @@ namespace CLFDIP
         }
 
         /// <summary>
-        /// Counts homes in the point's cell and scales the count by points per cell. It then
-        /// rescales that density against the PF-cell home-probability range.
+        /// Counts homes in the point's cell and scales the count by points per cell. It then maps
+        /// that density from the PF-cell home-probability range onto 1 - effect to 1 + effect.
         /// </summary>
         private double GetLocMultiplier(Point j)
         {   //This is the location effect on the annual PF cost
@@ -244,13 +244,13 @@ namespace CLFDIP
                     numHomes++;
                 }
             }
-            //Return no effect
+            //No homes give the lowest factor
             if (numHomes == 0) { return 1 - G.PFFixedCostLocEffect; }
             //Find home density
             double homeDensity = numHomes / (G.pointResolution * G.pointResolution);
             //Standardize it
             homeDensity = (homeDensity - G.pPFCellHomeptLower) / (G.pPFCellHomeptUpper - G.pPFCellHomeptLower);
-            return homeDensity;
+            return homeDensity * G.PFFixedCostLocEffect * 2.0 + (1.0 - G.PFFixedCostLocEffect);
         }
 
 

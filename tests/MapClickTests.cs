@@ -143,12 +143,13 @@ namespace CLFDIP.Tests
             }
         }
 
-        // The location multiplier of Point: the cell's home density standardised against the
-        // PF-cell home-point range.
+        // The location multiplier of Point: the cell's home density mapped from the PF-cell
+        // home-point range onto 1 - effect to 1 + effect.
         private static double LocationMultiplier(Point p)
         {
             double density = p.cell.points.Count(n => n.type == PointType.home) / (double)(G.pointResolution * G.pointResolution);
-            return density == 0 ? 1 - G.PFFixedCostLocEffect : (density - G.pPFCellHomeptLower) / (G.pPFCellHomeptUpper - G.pPFCellHomeptLower);
+            double standardised = (density - G.pPFCellHomeptLower) / (G.pPFCellHomeptUpper - G.pPFCellHomeptLower);
+            return density == 0 ? 1 - G.PFFixedCostLocEffect : standardised * G.PFFixedCostLocEffect * 2 + 1 - G.PFFixedCostLocEffect;
         }
     }
 }

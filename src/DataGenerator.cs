@@ -469,32 +469,31 @@ namespace CLFDIP
         }
 
         /// <summary>
-        /// Scales cost by the share of homes in the facility's cell: pctEmpty is mapped onto the home-point
-        /// range so the lower bound gives 1 - effect and the upper bound gives 1 + effect; values
-        /// outside that range go past these limits.
+        /// Scales cost by the share of homes in the facility's cell: homeDensity is mapped onto the
+        /// home-point range so the lower bound gives 1 - effect and the upper bound gives 1 + effect;
+        /// values outside that range go past these limits.
         /// </summary>
         private double GetLocEffect(Point j)
         {
-            double nEmpty = 0.0;
+            double numHomes = 0.0;
             foreach (Point p in j.cell.points)
             {
                 if (p.type == PointType.home)
                 {
-                    nEmpty++;
+                    numHomes++;
                 }
             }
 
             // A cell with no homes gets the lowest factor, as if at the lower bound.
-            if (nEmpty == 0.0)
+            if (numHomes == 0.0)
             {
                 return 1.0 - G.PFFixedCostLocEffect;
             }
             else 
             {
-                double pctEmpty = nEmpty / (G.pointResolution * G.pointResolution);
-                pctEmpty = (pctEmpty - G.pPFCellHomeptLower) / (G.pPFCellHomeptUpper - G.pPFCellHomeptLower);
-                double value = pctEmpty * G.PFFixedCostLocEffect * 2.0 + (1.0 - G.PFFixedCostLocEffect);
-                return value;
+                double homeDensity = numHomes / (G.pointResolution * G.pointResolution);
+                homeDensity = (homeDensity - G.pPFCellHomeptLower) / (G.pPFCellHomeptUpper - G.pPFCellHomeptLower);
+                return homeDensity * G.PFFixedCostLocEffect * 2.0 + (1.0 - G.PFFixedCostLocEffect);
             }    
         }
 

@@ -311,8 +311,7 @@ namespace CLFDIP
                 int eqRow = G.rand.Next(0, G.nRowFinal);
                 int eqCol = G.rand.Next(0, G.nColFinal);
                 double eqIntensity = G.rand.NextDouble() * (G.EQIntensityUpper - G.EQIntensityLower) + G.EQIntensityLower;
-                double[] tempScenarioData = new double[3] { eqCol, eqRow, eqIntensity };
-                G.EQ_Sce_Col_Row_Intensity.Add(tempScenarioData);
+                G.EQ_Sce_Col_Row_Intensity.Add(new double[3] { eqCol, eqRow, eqIntensity });
                 Getdsml(s, eqRow, eqCol, eqIntensity);
 
                 GetMs(s, eqRow, eqCol);
@@ -419,7 +418,7 @@ namespace CLFDIP
             // Point distance is in point steps, so dividing by pointResolution turns it into cells
             // and lenghtOfCell into length: 3 and 4 steps apart at resolution 2 with cell length
             // 100 gives 5 / 2 * 100 = 250.
-            return (distance / (double)G.pointResolution) * G.lenghtOfCell;
+            return (distance / G.pointResolution) * G.lenghtOfCell;
         }
 
         private void GetKPtandcjt()
@@ -439,7 +438,7 @@ namespace CLFDIP
             }
 
             double CapBase = needsPop * unitsRequired;
-            double AvgCapPer = CapBase / ((double)G.PFList.Count);
+            double AvgCapPer = CapBase / G.PFList.Count;
             AvgCapPer *= G.PFCapTightness;
             for (int t = 0; t < G.T; ++t)
             {
@@ -455,7 +454,7 @@ namespace CLFDIP
             }
 
             double Costbase = needsPop * exposedPFCapacity;
-            double AvgCostper = Costbase / ((double)G.PFList.Count);
+            double AvgCostper = Costbase / G.PFList.Count;
             AvgCostper *= G.PFCostScalingFactor;
             foreach (Point p in G.PFList)
             {

@@ -56,12 +56,12 @@ namespace CLFDIP
 
             // Corners are drawn in [0, nCities squared), so 4 cities start inside a 16 by 16 area
             // and the overlap pass below spreads them apart.
-            int dividend = nCities * nCities;
+            int cornerRange = nCities * nCities;
 
             for (int i = 0; i < nCities; ++i)
             {
-                int xCoordOfCity = (G.rand.Next(dividend)) ;           
-                int yCoordOfCity = (G.rand.Next(dividend)) ;
+                int xCoordOfCity = G.rand.Next(cornerRange);
+                int yCoordOfCity = G.rand.Next(cornerRange);
                 cityList.Add(new City(CityHeights[i], CityWidths[i], CityClearences[i], xCoordOfCity, yCoordOfCity));
             }
 
@@ -127,7 +127,7 @@ namespace CLFDIP
                         int longestDistanceOverlapX = 0;
                         int longestDistanceOverlapY = 0;
                         City cityWithGreaterYCoord = null;
-                        bool predicate = false;
+                        bool touching = false;
                         if (ct.xCoord + ct.nCol - 1 + clearence >= ct2.xCoord) // they touch in the xdirection
                         {
                             // Overlap counts the cells from ct2's left edge to ct's right edge
@@ -139,7 +139,7 @@ namespace CLFDIP
                                 if (ct.yCoord + ct.nRow - 1 + clearence >= ct2.yCoord) //THen they also touch in the ydirection
                                 {
                                     longestDistanceOverlapY = ct.yCoord + ct.nRow - 1 + clearence - ct2.yCoord + 1;
-                                    predicate = true;
+                                    touching = true;
                                     cityWithGreaterYCoord = ct2;
                                     NeedToTraverse = true;
                                 }
@@ -149,14 +149,14 @@ namespace CLFDIP
                                 if (ct2.yCoord + ct2.nRow - 1 + clearence >= ct.yCoord) //THen they also touch in the ydirection
                                 {
                                     longestDistanceOverlapY = ct2.yCoord + ct2.nRow - 1 + clearence - ct.yCoord + 1;
-                                    predicate = true;
+                                    touching = true;
                                     cityWithGreaterYCoord = ct;
                                     NeedToTraverse = true;
                                 }
                             }
                         }
 
-                        if (predicate)
+                        if (touching)
                         {
                             // Shifting along the smaller overlap keeps the grid small; ties move
                             // the lower city down in y.

@@ -215,14 +215,14 @@ namespace CLFDIP
                     G.cjt = new double[G.J, G.T];
                     int m, l;
                     for (m = 0; m < G.J-1; m++) { for (l = 0; l < G.T; l++) { G.cjt[m, l] = oldcjt[m, l]; } }
-                    double multof = this.GetLocMultiplier(this);
+                    double myLocMultiplier = this.GetLocMultiplier(this);
                     Point firstPF = G.PFList[0];
-                    double multof0 = this.GetLocMultiplier(firstPF);
+                    double firstPFLocMultiplier = this.GetLocMultiplier(firstPF);
                     int z;
                     // The new PF's cost row scales the first PF's row by the ratio of location
                     // multipliers. For example, if the first PF's multiplier is 0.5 and this one's
                     // is 1.0, each cost doubles. PFList must already hold at least one PF.
-                    for (z = 0; z < G.T; z++) { G.cjt[this.id, z] = G.cjt[firstPF.id, z] * multof/multof0; }
+                    for (z = 0; z < G.T; z++) { G.cjt[this.id, z] = G.cjt[firstPF.id, z] * myLocMultiplier / firstPFLocMultiplier; }
                     // This PF joins PFList only after row 0 is read and its own row is filled.
                     G.PFList.Add(this);
                 }
@@ -293,13 +293,13 @@ namespace CLFDIP
                 if (G.Im[TFj.id, this.id] == 1)
                 {
                     //Search scenarios to see if TFj is eliminated anytime
-                    int countein = 0; for (int s = 0; s < G.S; s++)
+                    int eliminatedSceCount = 0; for (int s = 0; s < G.S; s++)
                     {
-                        if (G.TFsToEliminatebySce[s].Contains(TFj.id)) { countein++;}
+                        if (G.TFsToEliminatebySce[s].Contains(TFj.id)) { eliminatedSceCount++;}
                     }
                     // A TF listed for elimination in every scenario is left out. The count assumes
                     // each scenario list holds a TF id at most once.
-                    if (countein >= G.S) { continue; } //Skip saving TFj if you want it closed in every scenario
+                    if (eliminatedSceCount >= G.S) { continue; } //Skip saving TFj if you want it closed in every scenario
                     double dist_j_i = GetMyDistanceToPoint(TFj);
                     int k = 0;//this is insertion location
                     foreach (TFDistanceContainer TF_dist in sortedTFs)
